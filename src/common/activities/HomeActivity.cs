@@ -28,7 +28,7 @@ namespace jalvera.droidapp.common.activities
     /// Home screen that hosts one FrameLayout per drawer menu entry. Each fragment is created on
     /// first selection and then kept, and switching entries only toggles which frame is visible.
     /// </summary>
-    [Activity(Label = "@string/ApplicationLabel")]
+    [Activity(Label = "@string/ApplicationLabel", MainLauncher = true)]
     public class HomeActivity : FragmentActivity
     {
         private bool mbHasTestedForDisclaimer;

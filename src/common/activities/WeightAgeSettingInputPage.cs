@@ -57,6 +57,7 @@ namespace jalvera.droidapp.common.activities
 			// The fragment is kept across configuration changes, so the input data object passed
 			// in here stays shared with the host activity.
 			this.RetainInstance = true;
+			this.SetHasOptionsMenu(true);
 
 			this.myWeightAgeSettingInputData = paediatricEmergenciesInputData;
 		}

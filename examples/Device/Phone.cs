@@ -101,7 +101,7 @@ namespace Device
             }
         }
 
-        /// <summary>The views shown: visible ones, and a drawer's panel only while it is open.</summary>
+        /// <summary>The views shown: visible ones; an open drawer covers the content.</summary>
         private static IEnumerable<View> Visible(View view)
         {
             if (view == null || view.Visibility != ViewStates.Visible) yield break;
@@ -109,7 +109,7 @@ namespace Device
             if (!(view is ViewGroup group)) yield break;
             for (int i = 0; i < group.ChildCount; i++)
             {
-                if (group is DrawerLayout drawer && i > 0 && !drawer.IsDrawerOpen(group.GetChildAt(i))) continue;
+                if (group is DrawerLayout drawer && (i > 0) != drawer.IsDrawerOpen((int)GravityFlags.Start)) continue;
                 foreach (View child in Visible(group.GetChildAt(i))) yield return child;
             }
         }

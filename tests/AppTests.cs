@@ -50,8 +50,8 @@ public class AppTests
         Assert.Contains("| Social Media", Phone.Do("tap Show me"));
         Assert.Equal("9999", ManagerPreference.GetString(Host.Top, "ReviewCounter", "", "Neonatology Lite"));
         Assert.Equal("9999", ManagerPreference.GetString(Host.Top, "SocialNetworkCounter", "", "Neonatology Lite"));
-        Assert.Contains("#btnNext", Phone.Start(msDataDir));
-        Assert.Contains("#btnNext", Phone.Start(msDataDir));
+        Assert.DoesNotContain("Rate now", Phone.Start(msDataDir));
+        Assert.DoesNotContain("Rate now", Phone.Start(msDataDir));
     }
 
     [Fact]

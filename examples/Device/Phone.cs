@@ -32,12 +32,13 @@ namespace Device
             }
         }
 
-        /// <summary>Starts the app on a phone whose data folder is dataDir; returns the screen.</summary>
+        /// <summary>Starts the app on a phone whose data folder is dataDir; returns the screen, above it any
+        /// page that the start left under the top one.</summary>
         public static string Start(string dataDir)
         {
             Type application = typeof(jalvera.droidapp.Resource).Assembly.GetTypes().First(t => t.GetCustomAttribute<ApplicationAttribute>() != null);
             Host.Start(application, dataDir);
-            return Screen();
+            return string.Concat(Host.Activities.SkipLast(1).Select(a => Page(a, a.Window.DecorView) + "-- on top --\n")) + Screen();
         }
 
         /// <summary>Runs one command; returns the screen after it, or why it could not be done.</summary>
@@ -118,12 +119,18 @@ namespace Device
         {
             Activity top = Host.Top;
             if (top == null) return "(app closed)\n";
-            StringBuilder sb = new StringBuilder();
-            sb.AppendLine($"== {top.ActionBar.Title} | {top.ActionBar.Subtitle}");
-            sb.AppendLine("options: " + string.Join(", ", Options().Select(i => i.TitleFormatted)));
-            foreach (View view in Visible(Host.Screen)) Describe(view, sb);
+            StringBuilder sb = new StringBuilder(Page(top, Host.Screen));
+            sb.Insert(sb.ToString().IndexOf('\n') + 1, "options: " + string.Join(", ", Options().Select(i => i.TitleFormatted)) + "\n");
             foreach (string link in Host.OpenedLinks) sb.AppendLine("opened link: " + link);
             Host.OpenedLinks.Clear();
+            return sb.ToString();
+        }
+
+        private static string Page(Activity activity, View root)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine($"== {activity.ActionBar.Title} | {activity.ActionBar.Subtitle}");
+            foreach (View view in Visible(root)) Describe(view, sb);
             return sb.ToString();
         }
 

@@ -48,10 +48,10 @@ namespace Android.App
         public Intent Intent { get; internal set; }
         public ActionBar ActionBar { get; } = new ActionBar();
         public string Title { get => ActionBar.Title; set => ActionBar.Title = value; }
-        public IWindowManager WindowManager { get; } = new Window();
+        public IWindowManager WindowManager { get; } = new DefaultWindowManager();
+        public Window Window { get; } = new Window();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public MenuInflater MenuInflater { get; } = new MenuInflater();
-        internal View ContentView { get; private set; }
         internal IMenu OptionsMenu { get; private set; }
         internal virtual IEnumerable<Support.V4.App.Fragment> Fragments => Enumerable.Empty<Support.V4.App.Fragment>();
 
@@ -64,9 +64,9 @@ namespace Android.App
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnBackPressed() => Finish();
-        public void SetContentView(int layoutResID) => ContentView = LayoutInflater.Inflate(layoutResID, null);
-        public void SetContentView(View view) => ContentView = view;
-        public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
+        public void SetContentView(int layoutResID) => Window.DecorView = LayoutInflater.Inflate(layoutResID, null);
+        public void SetContentView(View view) => Window.DecorView = view;
+        public T FindViewById<T>(int id) where T : View => Window.DecorView?.FindViewById<T>(id);
         public void Finish() => Host.Activities.Remove(this);
 
         /// <summary>Rebuilt after the current call: the activity's items, then those of each fragment with a menu.</summary>
@@ -85,7 +85,7 @@ namespace Android.App
             });
         }
 
-        private class Window : Java.Lang.Object, IWindowManager
+        private class DefaultWindowManager : Java.Lang.Object, IWindowManager
         {
             public Display DefaultDisplay { get; } = new Display();
         }

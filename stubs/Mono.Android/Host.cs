@@ -31,7 +31,7 @@ namespace Android.App
         public static SurfaceOrientation Rotation { get; private set; }
         public static Activity Top => Activities.LastOrDefault();
         /// <summary>The root view of what is on top: the last dialog or popup, else the top activity's content.</summary>
-        public static View Screen => windows.Count > 0 ? windows[^1].Root : Top?.ContentView;
+        public static View Screen => windows.Count > 0 ? windows[^1].Root : Top?.Window.DecorView;
         public static IMenu OptionsMenu => Top?.OptionsMenu;
 
         /// <summary>A phone in portrait, with its data (shared preferences) kept in dataDir.</summary>

@@ -36,6 +36,11 @@ namespace Android.Views
         public SurfaceOrientation Rotation => Host.Rotation;
     }
 
+    public class Window : Java.Lang.Object
+    {
+        public View DecorView { get; internal set; }
+    }
+
     public interface IWindowManager
     {
         Display DefaultDisplay { get; }

@@ -98,6 +98,7 @@ public class AppTests
         string turned = Phone.Do("rotate");
         Assert.Contains("\"2.5\"", turned);
         Assert.Contains("== Neonatology Lite | Home", turned);
+        Assert.Equal("", ManagerPreference.GetString(Host.Top, "ReviewCounter", "", "Neonatology Lite"));
         Phone.Do("option home");
         Phone.Do("row 5");
         Assert.Contains("| Recommended Podcasts", Phone.Do("rotate"));

@@ -23,21 +23,27 @@ namespace JALVERA.Droid.Adapters
         }
     }
 
-    /// <summary>The drawer rows: icon and title, the selected entry marked.</summary>
-    public class ActionBarMenuListAdapter : BaseAdapter<ActionBarMenuItem>
+    /// <summary>A list of items, each shown by GetView.</summary>
+    public abstract class ItemListAdapter<T> : BaseAdapter<T>
     {
-        private readonly Activity mContext;
-        private readonly List<ActionBarMenuItem> mItems;
+        protected readonly Activity mContext;
+        protected readonly List<T> mItems;
 
-        public ActionBarMenuListAdapter(Activity pContext, List<ActionBarMenuItem> pItems)
+        protected ItemListAdapter(Activity pContext, List<T> pItems)
         {
             mContext = pContext;
             mItems = pItems;
         }
 
         public override int Count => mItems.Count;
-        public override ActionBarMenuItem this[int position] => mItems[position];
-        public override long GetItemId(int position) => mItems[position].ID;
+        public override T this[int position] => mItems[position];
+        public override long GetItemId(int position) => position;
+    }
+
+    /// <summary>The drawer rows: icon and title, the selected entry marked.</summary>
+    public class ActionBarMenuListAdapter : ItemListAdapter<ActionBarMenuItem>
+    {
+        public ActionBarMenuListAdapter(Activity pContext, List<ActionBarMenuItem> pItems) : base(pContext, pItems) { }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
@@ -51,20 +57,9 @@ namespace JALVERA.Droid.Adapters
     }
 
     /// <summary>Rows of a list page: name and description.</summary>
-    public class WebLinkListAdapter : BaseAdapter<WebLink>
+    public class WebLinkListAdapter : ItemListAdapter<WebLink>
     {
-        private readonly Activity mContext;
-        private readonly List<WebLink> mItems;
-
-        public WebLinkListAdapter(Activity pContext, List<WebLink> pItems)
-        {
-            mContext = pContext;
-            mItems = pItems;
-        }
-
-        public override int Count => mItems.Count;
-        public override WebLink this[int position] => mItems[position];
-        public override long GetItemId(int position) => position;
+        public WebLinkListAdapter(Activity pContext, List<WebLink> pItems) : base(pContext, pItems) { }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
@@ -73,28 +68,19 @@ namespace JALVERA.Droid.Adapters
     }
 
     /// <summary>The results: class headers (pinned) and the drugs under them with their doses.</summary>
-    public class PinnedClassListAdapter : BaseAdapter<CalcResult>, IPinnedSectionListAdapter
+    public class PinnedClassListAdapter : ItemListAdapter<CalcResult>, IPinnedSectionListAdapter
     {
         private const int HeaderViewType = 1;
-        private readonly Activity mContext;
-        private readonly List<CalcResult> mRows;
 
-        public PinnedClassListAdapter(Activity pContext, CalcResults pResults)
-        {
-            mContext = pContext;
-            mRows = pResults.Rows;
-        }
+        public PinnedClassListAdapter(Activity pContext, CalcResults pResults) : base(pContext, pResults.Rows) { }
 
-        public override int Count => mRows.Count;
-        public override CalcResult this[int position] => mRows[position];
-        public override long GetItemId(int position) => position;
         public override int ViewTypeCount => 2;
-        public override int GetItemViewType(int position) => mRows[position].IsClassHeader ? HeaderViewType : 0;
+        public override int GetItemViewType(int position) => mItems[position].IsClassHeader ? HeaderViewType : 0;
         public bool IsItemViewTypePinned(int viewType) => viewType == HeaderViewType;
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            CalcResult row = mRows[position];
+            CalcResult row = mItems[position];
             return row.IsClassHeader
                 ? ListRow.Create(mContext, row.ClassName)
                 : ListRow.Create(mContext, row.Drug, row.Route, row.Dose, row.Formula, row.Comments, row.Administration);

@@ -189,7 +189,6 @@ namespace Android.Support.V4.App
         public bool RetainInstance { get; set; }
         internal bool HasOptionsMenu { get; private set; }
         public string Tag { get; internal set; }
-        public View View { get; internal set; }
         public Resources Resources => Activity.Resources;
         public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
@@ -202,15 +201,12 @@ namespace Android.Support.V4.App
 
     public class DialogFragment : Fragment
     {
-        public Dialog Dialog { get; private set; }
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
-        public void Dismiss() => Dialog?.Dismiss();
 
         public void Show(FragmentManager manager, string tag) => Host.Post(() =>
         {
             manager.Add(this, 0, tag);
-            Dialog = OnCreateDialog(null);
-            Dialog.Show();
+            OnCreateDialog(null).Show();
         });
     }
 
@@ -246,8 +242,8 @@ namespace Android.Support.V4.App
             if (container != null)
             {
                 container.RemoveAllViews();
-                fragment.View = fragment.OnCreateView(activity.LayoutInflater, container, null);
-                if (fragment.View != null) container.AddView(fragment.View);
+                View view = fragment.OnCreateView(activity.LayoutInflater, container, null);
+                if (view != null) container.AddView(view);
                 fragment.OnViewStateRestored(null);
             }
             activity.InvalidateOptionsMenu();

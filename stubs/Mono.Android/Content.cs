@@ -136,9 +136,8 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         private readonly Dictionary<string, string> extras = new Dictionary<string, string>();
         public Intent(Context packageContext, Type type) { Component = type; }
-        public Intent(string action, Net.Uri uri) { Action = action; Data = uri; }
+        public Intent(string action, Net.Uri uri) { Data = uri; }
         public Type Component { get; }
-        public string Action { get; }
         public Net.Uri Data { get; }
         public Intent PutExtra(string name, string value) { extras[name] = value; return this; }
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v : null;

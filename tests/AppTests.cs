@@ -99,6 +99,8 @@ public class AppTests
         Assert.Contains("\"2.5\"", turned);
         Assert.Contains("== Neonatology Lite | Home", turned);
         Assert.Equal("", ManagerPreference.GetString(Host.Top, "ReviewCounter", "", "Neonatology Lite"));
+        Host.Restore();
+        Assert.Equal("2.5", Text(jalvera.droidapp.Resource.Id.weight));
         Phone.Do("option home");
         Phone.Do("row 5");
         Assert.Contains("| Recommended Podcasts", Phone.Do("rotate"));

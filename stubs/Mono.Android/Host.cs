@@ -83,12 +83,27 @@ namespace Android.App
             var old = Top;
             Metrics = new DisplayMetrics { Density = Metrics.Density, WidthPixels = Metrics.HeightPixels, HeightPixels = Metrics.WidthPixels };
             Rotation = Rotation == SurfaceOrientation.Rotation0 ? SurfaceOrientation.Rotation90 : SurfaceOrientation.Rotation0;
+            Recreate(old, old.Fragments.Where(f => f.RetainInstance).ToList());
+        });
+
+        /// <summary>The process is killed in the background and the app restored: the top activity is made again
+        /// from its saved state, and its fragments from their classes, through their parameterless constructors.</summary>
+        public static void Restore() => Run(() => Recreate(Top, Top.Fragments.Select(f =>
+        {
+            var made = (Support.V4.App.Fragment)Activator.CreateInstance(f.GetType());
+            made.Tag = f.Tag;
+            made.ContainerId = f.ContainerId;
+            return made;
+        }).ToList()));
+
+        private static void Recreate(Activity old, List<Support.V4.App.Fragment> fragments)
+        {
             var state = new Bundle();
             old.OnSaveInstanceState(state);
             windows.Clear();
             Activities.Remove(old);
-            Launch(old.GetType(), old.Intent, state, old.Fragments.Where(f => f.RetainInstance).ToList());
-        });
+            Launch(old.GetType(), old.Intent, state, fragments);
+        }
 
         internal static void StartActivity(Intent intent)
         {
@@ -96,14 +111,14 @@ namespace Android.App
             else Post(() => Launch(intent.Component, intent, null, new List<Support.V4.App.Fragment>()));
         }
 
-        private static void Launch(Type type, Intent intent, Bundle state, List<Support.V4.App.Fragment> retained)
+        private static void Launch(Type type, Intent intent, Bundle state, List<Support.V4.App.Fragment> fragments)
         {
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Intent = intent;
             activity.Title = Text(type.GetCustomAttribute<ActivityAttribute>()?.Label);
             Activities.Add(activity);
             activity.OnCreate(state);
-            foreach (var f in retained) ((Support.V4.App.FragmentActivity)activity).SupportFragmentManager.Add(f, f.ContainerId, f.Tag);
+            foreach (var f in fragments) ((Support.V4.App.FragmentActivity)activity).SupportFragmentManager.Add(f, f.ContainerId, f.Tag);
             activity.OnStart();
             activity.OnPostCreate(state);
             activity.InvalidateOptionsMenu();

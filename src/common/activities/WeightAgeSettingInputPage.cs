@@ -52,6 +52,12 @@ namespace jalvera.droidapp.common.activities
 		// ======================
 		public bool gbMenuIsActive = true;
 		// ======================
+		// Android makes the page again through this constructor when it restores the app after the
+		// process was killed; the input data is then the activity's, restored from its saved state.
+		public WeightAgeSettingInputPage() : this(null)
+		{
+		}
+
 		public WeightAgeSettingInputPage(WeightAgeSettingInputData paediatricEmergenciesInputData)
 		{
 			// The fragment is kept across configuration changes, so the input data object passed
@@ -66,6 +72,7 @@ namespace jalvera.droidapp.common.activities
 		public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 		{
 			this.RetainInstance = true;
+			this.myWeightAgeSettingInputData = this.myWeightAgeSettingInputData ?? ((HomeActivity)this.Activity).myWeightAgeSettingInputData;
 			View view = base.OnCreateView(inflater, container, savedInstanceState);
 
 			Console.WriteLine(">>>(WeightAgeSettingInputPage :- OnCreateView) >>>>>>>>>>>>>>>>>>>>>>> GET savedInstanceState");
@@ -222,8 +229,8 @@ namespace jalvera.droidapp.common.activities
 
 			Console.WriteLine(">>>(WeightAgeSettingInputPage :- OnSaveInstanceState) >>>>>>>>>>>>>>>>>>>>>>> SAVE");
 
-			// Values are written to the shared data object and the activity, not to the bundle, so
-			// restoring them depends on this same object still being held.
+			// Values are written to the shared data object and the activity, not to the bundle; the
+			// activity keeps that object in its own saved state.
 			this.SaveInputValues();
 		}
 		// ==============

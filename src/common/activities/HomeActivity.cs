@@ -59,14 +59,14 @@ namespace jalvera.droidapp.common.activities
         private int m_DrawerSelectItem = 0;
         public ActionBarMenu myActionBarMenu = new ActionBarMenu();
 
-        private FrameLayout myFramgentHome;
-        private FrameLayout myFramgentSupport;
-        private FrameLayout myFramgentOtherApps;
-        private FrameLayout myFramgentInfo;
-        private FrameLayout myFramgentSocialMedia;
-        private FrameLayout myFramgentRecommendedPodcast;
-        private FrameLayout myFramgentSettings;
-        private FrameLayout myFramgentPDFSettings;
+        private FrameLayout myFragmentHome;
+        private FrameLayout myFragmentSupport;
+        private FrameLayout myFragmentOtherApps;
+        private FrameLayout myFragmentInfo;
+        private FrameLayout myFragmentSocialMedia;
+        private FrameLayout myFragmentRecommendedPodcast;
+        private FrameLayout myFragmentSettings;
+        private FrameLayout myFragmentPDFSettings;
         private FrameLayout myFragmentDrugLibrarySettings;
 
         public WeightAgeSettingInputData myWeightAgeSettingInputData = new WeightAgeSettingInputData();
@@ -80,14 +80,14 @@ namespace jalvera.droidapp.common.activities
             m_Drawer = FindViewById<DrawerLayout>(Resource.Id.DrawerLayout);
             m_DrawerList = FindViewById<ListView>(Resource.Id.lstDrawerMenu);
 
-            myFramgentHome = FindViewById<FrameLayout>(Resource.Id.fragmentHome);
-            myFramgentSupport = FindViewById<FrameLayout>(Resource.Id.fragmentSupport);
-            myFramgentOtherApps = FindViewById<FrameLayout>(Resource.Id.fragmentOtherApps);
-            myFramgentInfo = FindViewById<FrameLayout>(Resource.Id.fragmentInfo);
-            myFramgentSocialMedia = FindViewById<FrameLayout>(Resource.Id.fragmentSocialMedia);
-            myFramgentRecommendedPodcast = FindViewById<FrameLayout>(Resource.Id.fragmentRecommendedPodcast);
-            myFramgentSettings = FindViewById<FrameLayout>(Resource.Id.fragmentSettings);
-            myFramgentPDFSettings = FindViewById<FrameLayout>(Resource.Id.fragmentPDFSettings);
+            myFragmentHome = FindViewById<FrameLayout>(Resource.Id.fragmentHome);
+            myFragmentSupport = FindViewById<FrameLayout>(Resource.Id.fragmentSupport);
+            myFragmentOtherApps = FindViewById<FrameLayout>(Resource.Id.fragmentOtherApps);
+            myFragmentInfo = FindViewById<FrameLayout>(Resource.Id.fragmentInfo);
+            myFragmentSocialMedia = FindViewById<FrameLayout>(Resource.Id.fragmentSocialMedia);
+            myFragmentRecommendedPodcast = FindViewById<FrameLayout>(Resource.Id.fragmentRecommendedPodcast);
+            myFragmentSettings = FindViewById<FrameLayout>(Resource.Id.fragmentSettings);
+            myFragmentPDFSettings = FindViewById<FrameLayout>(Resource.Id.fragmentPDFSettings);
             myFragmentDrugLibrarySettings = FindViewById<FrameLayout>(Resource.Id.fragmentDrugLibrarySettings);
 
             // My header HomeButton
@@ -177,12 +177,12 @@ namespace jalvera.droidapp.common.activities
 
                     try
                     {
-                        Intent newEvent = new Intent(this, typeof(DisclaimerScreen));
-                        newEvent.PutExtra("UrlFileName", url);
-                        newEvent.PutExtra("ApplicationName", ApplicationName);
+                        Intent intent = new Intent(this, typeof(DisclaimerScreen));
+                        intent.PutExtra("UrlFileName", url);
+                        intent.PutExtra("ApplicationName", ApplicationName);
                         // The disclaimer opens as its own activity on top of this one. Any failure
                         // to start it is swallowed so the home screen still loads.
-                        StartActivity(newEvent);
+                        StartActivity(intent);
                     }
                     catch
                     {
@@ -641,29 +641,29 @@ namespace jalvera.droidapp.common.activities
         /// </summary>
         private void ShowSelectedFragment(int position)
         {
-            if (myFramgentHome != null) myFramgentHome.Visibility = ViewStates.Invisible;
-            if (myFramgentSupport != null) myFramgentSupport.Visibility = ViewStates.Invisible;
-            if (myFramgentOtherApps != null) myFramgentOtherApps.Visibility = ViewStates.Invisible;
-            if (myFramgentInfo != null) myFramgentInfo.Visibility = ViewStates.Invisible;
-            if (myFramgentSocialMedia != null) myFramgentSocialMedia.Visibility = ViewStates.Invisible;
-            if (myFramgentRecommendedPodcast != null) myFramgentRecommendedPodcast.Visibility = ViewStates.Invisible;
-            if (myFramgentSettings != null) myFramgentSettings.Visibility = ViewStates.Invisible;
-            if (myFramgentPDFSettings != null) myFramgentPDFSettings.Visibility = ViewStates.Invisible;
+            if (myFragmentHome != null) myFragmentHome.Visibility = ViewStates.Invisible;
+            if (myFragmentSupport != null) myFragmentSupport.Visibility = ViewStates.Invisible;
+            if (myFragmentOtherApps != null) myFragmentOtherApps.Visibility = ViewStates.Invisible;
+            if (myFragmentInfo != null) myFragmentInfo.Visibility = ViewStates.Invisible;
+            if (myFragmentSocialMedia != null) myFragmentSocialMedia.Visibility = ViewStates.Invisible;
+            if (myFragmentRecommendedPodcast != null) myFragmentRecommendedPodcast.Visibility = ViewStates.Invisible;
+            if (myFragmentSettings != null) myFragmentSettings.Visibility = ViewStates.Invisible;
+            if (myFragmentPDFSettings != null) myFragmentPDFSettings.Visibility = ViewStates.Invisible;
             if (myFragmentDrugLibrarySettings != null) myFragmentDrugLibrarySettings.Visibility = ViewStates.Invisible;
 
-            if (position == 0 && myFramgentHome != null) myFramgentHome.Visibility = ViewStates.Visible;
-            if (position == 1 && myFramgentSupport != null) myFramgentSupport.Visibility = ViewStates.Visible;
-            if (position == 2 && myFramgentOtherApps != null) myFramgentOtherApps.Visibility = ViewStates.Visible;
-            if (position == 3 && myFramgentInfo != null) myFramgentInfo.Visibility = ViewStates.Visible;
-            if (position == 4 && myFramgentSocialMedia != null) myFramgentSocialMedia.Visibility = ViewStates.Visible;
-            if (position == 5 && myFramgentRecommendedPodcast != null)
-                myFramgentRecommendedPodcast.Visibility = ViewStates.Visible;
+            if (position == 0 && myFragmentHome != null) myFragmentHome.Visibility = ViewStates.Visible;
+            if (position == 1 && myFragmentSupport != null) myFragmentSupport.Visibility = ViewStates.Visible;
+            if (position == 2 && myFragmentOtherApps != null) myFragmentOtherApps.Visibility = ViewStates.Visible;
+            if (position == 3 && myFragmentInfo != null) myFragmentInfo.Visibility = ViewStates.Visible;
+            if (position == 4 && myFragmentSocialMedia != null) myFragmentSocialMedia.Visibility = ViewStates.Visible;
+            if (position == 5 && myFragmentRecommendedPodcast != null)
+                myFragmentRecommendedPodcast.Visibility = ViewStates.Visible;
 
             // This branch never matches, because miWeightSettingIndex stays 999.
-            if (position == miWeightSettingIndex && myFramgentSettings != null)
-                myFramgentSettings.Visibility = ViewStates.Visible;
-            if (position == miPDFSettingIndex && myFramgentPDFSettings != null)
-                myFramgentPDFSettings.Visibility = ViewStates.Visible;
+            if (position == miWeightSettingIndex && myFragmentSettings != null)
+                myFragmentSettings.Visibility = ViewStates.Visible;
+            if (position == miPDFSettingIndex && myFragmentPDFSettings != null)
+                myFragmentPDFSettings.Visibility = ViewStates.Visible;
             if (position == miDrugLibrarySettingIndex && myFragmentDrugLibrarySettings != null)
                 myFragmentDrugLibrarySettings.Visibility = ViewStates.Visible;
 

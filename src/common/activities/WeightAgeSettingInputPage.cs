@@ -58,14 +58,14 @@ namespace jalvera.droidapp.common.activities
 		{
 		}
 
-		public WeightAgeSettingInputPage(WeightAgeSettingInputData paediatricEmergenciesInputData)
+		public WeightAgeSettingInputPage(WeightAgeSettingInputData weightAgeSettingInputData)
 		{
 			// The fragment is kept across configuration changes, so the input data object passed
 			// in here stays shared with the host activity.
 			this.RetainInstance = true;
 			this.SetHasOptionsMenu(true);
 
-			this.myWeightAgeSettingInputData = paediatricEmergenciesInputData;
+			this.myWeightAgeSettingInputData = weightAgeSettingInputData;
 		}
 
 		// ==============
@@ -527,22 +527,22 @@ namespace jalvera.droidapp.common.activities
 		{
 			string appFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
 			string fileName = "neonatology_instructions.html";
-			string fileparh = string.Empty;
+			string filePath = string.Empty;
 
 			// Instructions placed in the documents folder take priority; otherwise the packaged
 			// page telling the user there are no instructions is shown.
 			if(System.IO.File.Exists(string.Format("{0}/{1}", appFolder, fileName)))
             {
-				fileparh = string.Format("file:///{0}/{1}", appFolder, fileName);
+				filePath = string.Format("file:///{0}/{1}", appFolder, fileName);
             }
 			else
             {
 				fileName = "HTML/noinstructions.html";
-				fileparh = string.Format("file:///android_asset/{0}", fileName);
+				filePath = string.Format("file:///android_asset/{0}", fileName);
 			}
 
 			Intent intent = new Intent(this.Activity, typeof(BrowserActivity));
-			intent.PutExtra("UrlFileName", fileparh);
+			intent.PutExtra("UrlFileName", filePath);
 			intent.PutExtra("UrlLocation", "Internal");
 			intent.PutExtra("UrlTitle", "Instructions");
 			intent.PutExtra("ApplicationName", "Neonatology Lite");

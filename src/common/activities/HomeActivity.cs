@@ -144,7 +144,7 @@ namespace jalvera.droidapp.common.activities
                 ActionBar.Title = GetHeaderText();
                 ActionBar.Subtitle = m_DrawerTitle;
                 // Resets the drawer's background to white each time the drawer closes.
-                m_Drawer.SetBackgroundResource(JALVERA.Droid.Resource.Color.White);
+                m_Drawer.SetBackgroundResource(Resource.Color.White);
                 InvalidateOptionsMenu();
             };
 
@@ -410,32 +410,32 @@ namespace jalvera.droidapp.common.activities
 
                     if (position == 1) // Support
                     {
-                        v = new JALVERA.Droid.Screens.SupportScreen("Neonatology Lite",
+                        v = new SupportScreen("Neonatology Lite",
                             "neonatology_support.xml", 1, "InternalApp");
                         ft.Replace(Resource.Id.fragmentSupport, v, xsFragmentName);
                     }
 
                     if (position == 2) // Other Apps
                     {
-                        v = new JALVERA.Droid.Screens.OtherAppScreen("Neonatology Lite", "YOUR_APP_STORE_ID", 1);
+                        v = new OtherAppScreen("Neonatology Lite", "YOUR_APP_STORE_ID", 1);
                         ft.Replace(Resource.Id.fragmentOtherApps, v, xsFragmentName);
                     }
 
                     if (position == 3) // Contributors
                     {
-                        v = new JALVERA.Droid.Screens.ContributorScreen("Neonatology Lite", "YOUR_APP_STORE_ID", 1);
+                        v = new ContributorScreen("Neonatology Lite", "YOUR_APP_STORE_ID", 1);
                         ft.Replace(Resource.Id.fragmentInfo, v, xsFragmentName);
                     }
 
                     if (position == 4) // Social Media
                     {
-                        v = new JALVERA.Droid.Screens.SocialMediaScreen("Neonatology Lite", 1);
+                        v = new SocialMediaScreen("Neonatology Lite", 1);
                         ft.Replace(Resource.Id.fragmentSocialMedia, v, xsFragmentName);
                     }
 
                     if (position == 5) // Recommended Podcasts
                     {
-                        v = new JALVERA.Droid.Screens.PodcastScreen("Neonatology Lite", 1);
+                        v = new PodcastScreen("Neonatology Lite", 1);
                         ft.Replace(Resource.Id.fragmentRecommendedPodcast, v, xsFragmentName);
                     }
 
@@ -503,14 +503,14 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == 1)
                         {
-                            JALVERA.Droid.Screens.SupportScreen ffFragment = (JALVERA.Droid.Screens.SupportScreen)foundFragment;
+                            SupportScreen ffFragment = (SupportScreen)foundFragment;
                             Console.WriteLine($"OnCreateOptionsMenu .... Set gbMenuIsActive SupportScreen :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
                         }
 
                         if (menuItem.ID == 2)
                         {
-                            JALVERA.Droid.Screens.OtherAppScreen ffFragment = (JALVERA.Droid.Screens.OtherAppScreen)foundFragment;
+                            OtherAppScreen ffFragment = (OtherAppScreen)foundFragment;
                             Console.WriteLine(
                                 $"OnCreateOptionsMenu .... Set gbMenuIsActive OtherAppScreen :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
@@ -518,7 +518,7 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == 3)
                         {
-                            JALVERA.Droid.Screens.ContributorScreen ffFragment = (JALVERA.Droid.Screens.ContributorScreen)foundFragment;
+                            ContributorScreen ffFragment = (ContributorScreen)foundFragment;
                             Console.WriteLine(
                                 $"OnCreateOptionsMenu .... Set gbMenuIsActive ContributorScreen :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
@@ -526,7 +526,7 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == 4)
                         {
-                            JALVERA.Droid.Screens.SocialMediaScreen ffFragment = (JALVERA.Droid.Screens.SocialMediaScreen)foundFragment;
+                            SocialMediaScreen ffFragment = (SocialMediaScreen)foundFragment;
                             Console.WriteLine(
                                 $"OnCreateOptionsMenu .... Set gbMenuIsActive SocialMediaScreen :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
@@ -534,7 +534,7 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == 5)
                         {
-                            JALVERA.Droid.Screens.PodcastScreen ffFragment = (JALVERA.Droid.Screens.PodcastScreen)foundFragment;
+                            PodcastScreen ffFragment = (PodcastScreen)foundFragment;
                             Console.WriteLine(
                                 $"OnCreateOptionsMenu .... Set gbMenuIsActive PodcastScreen :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
@@ -543,7 +543,7 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == miWeightSettingIndex)
                         {
-                            JALVERA.Droid.Screens.WeightSettings ffFragment = (JALVERA.Droid.Screens.WeightSettings)foundFragment;
+                            WeightSettings ffFragment = (WeightSettings)foundFragment;
                             Console.WriteLine("OnCreateOptionsMenu .... Set gbMenuIsActive WeightSettingScreen :- {0}",
                                 lbMenuTest);
                             ffFragment.gbMenuIsActive = lbMenuTest;
@@ -551,7 +551,7 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == miPDFSettingIndex)
                         {
-                            JALVERA.Droid.Screens.PDFSettings ffFragment = (JALVERA.Droid.Screens.PDFSettings)foundFragment;
+                            PDFSettings ffFragment = (PDFSettings)foundFragment;
                             Console.WriteLine(
                                 $"OnCreateOptionsMenu .... Set gbMenuIsActive PDFSettingsScreen :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
@@ -559,7 +559,7 @@ namespace jalvera.droidapp.common.activities
 
                         if (menuItem.ID == miDrugLibrarySettingIndex)
                         {
-                            JALVERA.Droid.Screens.DrugLibrarySettings ffFragment = (JALVERA.Droid.Screens.DrugLibrarySettings)foundFragment;
+                            DrugLibrarySettings ffFragment = (DrugLibrarySettings)foundFragment;
                             Console.WriteLine($"OnCreateOptionsMenu .... Set gbMenuIsActive DrugLibrarySettings :- {lbMenuTest}");
                             ffFragment.gbMenuIsActive = lbMenuTest;
                         }

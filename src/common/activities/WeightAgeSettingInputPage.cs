@@ -73,7 +73,7 @@ namespace jalvera.droidapp.common.activities
 		{
 			this.RetainInstance = true;
 			this.myWeightAgeSettingInputData = this.myWeightAgeSettingInputData ?? ((HomeActivity)this.Activity).myWeightAgeSettingInputData;
-			View view = base.OnCreateView(inflater, container, savedInstanceState);
+			base.OnCreateView(inflater, container, savedInstanceState);
 
 			Console.WriteLine(">>>(WeightAgeSettingInputPage :- OnCreateView) >>>>>>>>>>>>>>>>>>>>>>> GET savedInstanceState");
 			//=======================
@@ -342,8 +342,7 @@ namespace jalvera.droidapp.common.activities
 
 		private void showSetting()
 		{
-			HomeActivity mainActivity = (HomeActivity)this.Activity;
-			mainActivity.ShowPopupMenu();
+			((HomeActivity)this.Activity).ShowPopupMenu();
 		}
 		private void setDefaultValues()
 		{
@@ -419,12 +418,12 @@ namespace jalvera.droidapp.common.activities
 		}
 
 		// ************************************************************************
-		private JALVERA.Common.BL.AppClassSettings GetAppClassSettingsFromAssets()
+		private AppClassSettings GetAppClassSettingsFromAssets()
 		{
 			// This builds the asset path "XML/classsettings.xml"; the list is read again from
 			// assets each time the dialog opens.
-			string sDataFile = string.Format("{0}{1}", "XML/", "classsettings.xml"); ;
-			Stream xmlStream = JALVERA.Droid.Helpers.HelperAssets.GetAssetsStream(this.Activity, sDataFile);
+			string sDataFile = string.Format("{0}{1}", "XML/", "classsettings.xml");
+			Stream xmlStream = HelperAssets.GetAssetsStream(this.Activity, sDataFile);
 			AppClassSettings appClassSettings = ClassSettingManager.PopulateAppClassSettingsFromStream(xmlStream);
 
 			return appClassSettings;
@@ -441,8 +440,7 @@ namespace jalvera.droidapp.common.activities
 			if (sender is SelectionListDialogFragment && e.ReturnValue != string.Empty)
 			{
 				this.msDrugLibrarySettingValue = e.ReturnValue;
-				String sValue = e.ReturnValue;
-				String[] values = sValue.Split('|');
+				String[] values = e.ReturnValue.Split('|');
 
 				if (values.Length == 5)
 				{
@@ -576,7 +574,7 @@ namespace jalvera.droidapp.common.activities
 				// These fixed values exist only to meet the call's parameters; the age is passed
 				// on as whole days converted to a double.
 				string msGender = "Male"; // Required for API Call
-				double mdAge = (double)this.miAgeDays; // Required for API Call
+				double mdAge = this.miAgeDays; // Required for API Call
 				this.LoadResults(msGender, mdAge, mdWeight);
 			}
 		}
@@ -584,7 +582,6 @@ namespace jalvera.droidapp.common.activities
 
 		private void LoadResults(string msGender, double mdAge, double mdWeight)
 		{
-			int miSettings = this.miClassSettings;
 			SurfaceOrientation rotation = this.Activity.WindowManager.DefaultDisplay.Rotation;
 			string sOS = "iPhone";
 			// A tablet, or a phone turned to either landscape rotation, is reported as "iPad"; a
@@ -606,7 +603,7 @@ namespace jalvera.droidapp.common.activities
 			intent.PutExtra("WeightInKgs", mdWeight.ToString());
 			intent.PutExtra("AgeinDay", mdAge.ToString());
 			intent.PutExtra("Gender", msGender);
-			intent.PutExtra("Settings", miSettings.ToString());
+			intent.PutExtra("Settings", this.miClassSettings.ToString());
 			intent.PutExtra("ClassHeaderName", string.Empty);
 
 			this.StartActivity(intent);

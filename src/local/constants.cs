@@ -67,7 +67,7 @@ namespace jalvera.droidapp.local
             /// Tablet sizes are the phone sizes scaled by this ratio, e.g. ListDrug 14 * 1.5 = 21
             /// and ClassHeader 24 * 1.5 = 36.
             /// </summary>
-            public const float TableToPhoneRatio = 1.5f;
+            public const float TabletToPhoneRatio = 1.5f;
 
             public const int YearsWidthNormal = 40;
             public const int MonthsWidthNormal = 40;

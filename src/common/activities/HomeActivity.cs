@@ -15,6 +15,7 @@ using JALVERA.Droid.Logic.V0100;
 using JALVERA.Droid.Screens;
 using JALVERA.Droid.Screens.BaseScreens;
 using jalvera.droidapp.common.data;
+using jalvera.droidapp.local;
 using ActionBarMenu = JALVERA.Common.BL.ActionBarMenu;
 using ActionBarMenuItem = JALVERA.Common.BL.ActionBarMenuItem;
 using Application = Android.App.Application;
@@ -736,8 +737,8 @@ namespace jalvera.droidapp.common.activities
             {
                
                     AlertDialog.Builder dialog = new AlertDialog.Builder(this);
-                    dialog.SetMessage($"Do you want to exit the {"Neonatology Lite"} app ?");
-                    dialog.SetTitle($"Exit {"Neonatology Lite"}");
+                    dialog.SetMessage($"Do you want to exit the {Constants.Application.Name} app ?");
+                    dialog.SetTitle($"Exit {Constants.Application.Name}");
                     dialog.SetIconAttribute(Android.Resource.Attribute.AlertDialogIcon);
                     dialog.SetNegativeButton(Resource.String.NegativeButton, delegate { return; });
                     dialog.SetPositiveButton(Resource.String.PositiveButton, delegate { Finish(); });

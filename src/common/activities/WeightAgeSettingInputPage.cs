@@ -13,6 +13,7 @@ namespace jalvera.droidapp.common.activities
 	using Android.Widget;
 
 	using jalvera.droidapp.common.data;
+	using jalvera.droidapp.local;
 	using JALVERA.Common;
 	using JALVERA.Common.BL;
 	using JALVERA.Common.BL.Managers;
@@ -117,7 +118,7 @@ namespace jalvera.droidapp.common.activities
 			this.editTextPounds.EditTextValue.ImeOptions = Android.Views.InputMethods.ImeAction.Done;
 			// The second argument is a base width in dp; tablets use 1.5 times that width, for
 			// example 40 dp becomes 60 dp.
-			SetEditTextIntegerParams(this.editTextPounds, 40);
+			SetEditTextIntegerParams(this.editTextPounds, Constants.Dimensions.PoundsWidthNormal);
 
 			this.editTextOunces = mainview.FindViewById<EditTextInteger>(Resource.Id.etOunces);
 			this.editTextOunces.Trim = "Ozs";
@@ -127,7 +128,7 @@ namespace jalvera.droidapp.common.activities
 			this.editTextOunces.EditTextValue.MaximumLength = 2;
 			this.editTextOunces.EditTextValue.SetOnEditorActionListener(this);
 			this.editTextOunces.EditTextValue.ImeOptions = Android.Views.InputMethods.ImeAction.Done;
-			SetEditTextIntegerParams(this.editTextOunces, 40);
+			SetEditTextIntegerParams(this.editTextOunces, Constants.Dimensions.OuncesWidthNormal);
 
 			this.editTextKgs = mainview.FindViewById<EditTextInteger>(Resource.Id.etKgs);
 			this.editTextKgs.Trim = "Kgs";
@@ -139,18 +140,18 @@ namespace jalvera.droidapp.common.activities
 			this.editTextKgs.EditTextValue.MaximumLength = 5;
 			this.editTextKgs.EditTextValue.SetOnEditorActionListener(this);
 			this.editTextKgs.EditTextValue.ImeOptions = Android.Views.InputMethods.ImeAction.Done;
-			SetEditTextIntegerParams(this.editTextKgs, 55);
+			SetEditTextIntegerParams(this.editTextKgs, Constants.Dimensions.KgsWidthNormal);
 			// ======================
 
 			this.btnGestationAge = mainview.FindViewById<Button>(Resource.Id.etGestationAge);
 			this.btnGestationAge.SetTypeface(tf, TypefaceStyle.Normal);
 			if (ScreenCalculations.IsTablet(this.Resources.DisplayMetrics))
 			{
-				this.btnGestationAge.SetTextSize(ComplexUnitType.Dip, 24);
+				this.btnGestationAge.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Tablet.PageTrim);
 			}
 			else
 			{
-				this.btnGestationAge.SetTextSize(ComplexUnitType.Dip, 16);
+				this.btnGestationAge.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Phone.PageTrim);
 			}
 			this.btnGestationAge.SetTypeface(tf, TypefaceStyle.Normal);
 			this.btnGestationAge.Click += delegate
@@ -163,11 +164,11 @@ namespace jalvera.droidapp.common.activities
 			this.btnSettings.SetTypeface(tf, TypefaceStyle.Normal);
 			if (ScreenCalculations.IsTablet(this.Resources.DisplayMetrics))
 			{
-				this.btnSettings.SetTextSize(ComplexUnitType.Dip, 24);
+				this.btnSettings.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Tablet.PageTrim);
 			}
 			else
 			{
-				this.btnSettings.SetTextSize(ComplexUnitType.Dip, 16);
+				this.btnSettings.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Phone.PageTrim);
 			}
 			this.btnSettings.SetTypeface(tf, TypefaceStyle.Normal);
 			this.btnSettings.Click += delegate
@@ -192,15 +193,15 @@ namespace jalvera.droidapp.common.activities
 			this.settingsinputtrim.SetTypeface(tf, TypefaceStyle.Normal);
 			if (ScreenCalculations.IsTablet(this.Resources.DisplayMetrics))
 			{
-				tv.SetTextSize(ComplexUnitType.Dip, 24);
-				this.ageinputtrim.SetTextSize(ComplexUnitType.Dip, 24);
-				this.settingsinputtrim.SetTextSize(ComplexUnitType.Dip, 24);
+				tv.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Tablet.PageTrim);
+				this.ageinputtrim.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Tablet.PageTrim);
+				this.settingsinputtrim.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Tablet.PageTrim);
 			}
 			else
 			{
-				tv.SetTextSize(ComplexUnitType.Dip, 16);
-				this.ageinputtrim.SetTextSize(ComplexUnitType.Dip, 16);
-				this.settingsinputtrim.SetTextSize(ComplexUnitType.Dip, 16);
+				tv.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Phone.PageTrim);
+				this.ageinputtrim.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Phone.PageTrim);
+				this.settingsinputtrim.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Phone.PageTrim);
 			}
 
 			// The settings button and its label are hidden, yet the rest of the screen still loads
@@ -422,7 +423,7 @@ namespace jalvera.droidapp.common.activities
 		{
 			// This builds the asset path "XML/classsettings.xml"; the list is read again from
 			// assets each time the dialog opens.
-			string sDataFile = string.Format("{0}{1}", "XML/", "classsettings.xml");
+			string sDataFile = string.Format("{0}{1}", Constants.DataLocation.XML, "classsettings.xml");
 			Stream xmlStream = HelperAssets.GetAssetsStream(this.Activity, sDataFile);
 			AppClassSettings appClassSettings = ClassSettingManager.PopulateAppClassSettingsFromStream(xmlStream);
 
@@ -627,14 +628,14 @@ namespace jalvera.droidapp.common.activities
 		{
 			if (ScreenCalculations.IsTablet(this.Resources.DisplayMetrics))
 			{
-				pobjField.EditTextValue.SetTextSize(ComplexUnitType.Dip, 24);
-				pobjField.EditTextValue.SetWidth(ScreenCalculations.ConvertDpsToPixels(piEditTextWidth * (float)1.5, this.Resources.DisplayMetrics.Density));
+				pobjField.EditTextValue.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Tablet.PageTrim);
+				pobjField.EditTextValue.SetWidth(ScreenCalculations.ConvertDpsToPixels(piEditTextWidth * Constants.Dimensions.TabletToPhoneRatio, this.Resources.DisplayMetrics.Density));
 				pobjField.TrimSize = 24;
 			}
 			else
 			{
 				pobjField.EditTextValue.SetWidth(ScreenCalculations.ConvertDpsToPixels(piEditTextWidth, this.Resources.DisplayMetrics.Density));
-				pobjField.EditTextValue.SetTextSize(ComplexUnitType.Dip, 16);
+				pobjField.EditTextValue.SetTextSize(ComplexUnitType.Dip, Constants.FontSizes.Phone.PageTrim);
 				pobjField.TrimSize = 14;
 			}
 		}

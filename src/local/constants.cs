@@ -50,7 +50,7 @@ namespace jalvera.droidapp.local
         public static class DataLocation
         {
             /// <summary>
-            /// Keep the trailing slash; file names are presumably appended directly after it.
+            /// Keep the trailing slash; file names are appended directly after it.
             /// </summary>
             public const string XML = "XML/";
 

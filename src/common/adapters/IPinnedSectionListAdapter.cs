@@ -10,6 +10,6 @@ namespace jalvera.droidapp.common.adapters
         /// </summary>
         /// <param name="viewType">the item view type id</param>
         /// <returns>true if the view type is pinned</returns>
-        new bool IsItemViewTypePinned(int viewType);
+        bool IsItemViewTypePinned(int viewType);
     }
 }
